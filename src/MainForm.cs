@@ -234,6 +234,7 @@ namespace RSExplorer
 			// 
 			this.itemExport.Caption = "Export";
 			this.itemExport.CategoryGuid = new System.Guid("b142b25c-b9d9-4fab-b0d2-335bb21ddafd");
+			this.itemExport.Enabled = false;
 			this.itemExport.Id = 11;
 			this.itemExport.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
 																									new DevExpress.XtraBars.LinkPersistInfo(this.itemExcel),
@@ -537,7 +538,7 @@ namespace RSExplorer
 			// 
 			// memoDescription
 			// 
-			this.memoDescription.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", this.ds, "Reports.Description"));
+			this.memoDescription.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", this.ds, "Reports.Description", true, System.Windows.Forms.DataSourceUpdateMode.Never));
 			this.memoDescription.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.memoDescription.EditValue = "";
 			this.memoDescription.Location = new System.Drawing.Point(4, 4);
