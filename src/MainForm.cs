@@ -641,8 +641,8 @@ namespace RSExplorer
 				// The node is focused before the context menu opens, so export and double-click
 				// act on the row under the mouse.
 				treeList.FocusedNode = hInfo.Node;
-				// Export is enabled only when a report row (image 2) is clicked. Clicking any
-				// other node leaves the previous enabled state unchanged.
+				// Export is enabled only when a report row (image 2) is clicked. Focusing any
+				// other node disables it in treeList_FocusedNodeChanged.
 				if(GetCurrentRow().ImageIndex == 2)
 					itemExport.Enabled = true;
 			}
@@ -683,6 +683,7 @@ namespace RSExplorer
 			try
 			{
 				memoDescription.EditValue = (GetCurrentRow() != null && !GetCurrentRow().IsDescriptionNull()) ? GetCurrentRow().Description : string.Empty;
+				itemExport.Enabled = (GetCurrentRow() != null && GetCurrentRow().ImageIndex == 2);
   			}
 			catch (Exception ex)
 			{
@@ -923,6 +924,16 @@ namespace RSExplorer
 			}
 		}
 
+		// The stored values of the focused report's own parameters, the image 6 rows under it.
+		private Hashtable GetReportProperties()
+		{
+			Hashtable properties = new Hashtable();
+			foreach (RServDS.ReportsRow row in ds.Reports.Rows)
+				if (row.ImageIndex == 6 && row.ParentID == GetCurrentRow().ID && _properties.ContainsKey(row.Name))
+					properties[row.Name] = _properties[row.Name];
+			return properties;
+		}
+
 		private string EmumProperties(Hashtable properties)
 		{
 			string sParam = string.Empty;
@@ -930,18 +941,18 @@ namespace RSExplorer
 			System.Collections.IDictionaryEnumerator paramEnumerator = properties.GetEnumerator();
 			while(paramEnumerator.MoveNext()) 
 			{
-				sParam = sParam + "&" + paramEnumerator.Key + "=" + paramEnumerator.Value;
+				sParam = sParam + "&" + paramEnumerator.Key + "=" + Uri.EscapeDataString(paramEnumerator.Value.ToString());
 			}
 			return sParam;
 		}
 
 		public string BuildUrlString()
 		{
-			// The report path follows "?" with spaces turned into "+". Each stored parameter is
-			// appended as "&name=value" in hashtable order, so the order is not fixed. For
-			// example, "/Sales/Q1 Report" with Year=2004 gives
+			// The report path follows "?" with spaces turned into "+". Each stored parameter of this
+			// report is appended as "&name=value", the value escaped, in hashtable order, so the
+			// order is not fixed. For example, "/Sales/Q1 Report" with Year=2004 gives
 			// ".../ReportServer?/Sales/Q1+Report&rs:Command=Render&Year=2004".
-			string url =  barItemURL.EditValue + "?" + GetCurrentRow().Path.Replace(' ', '+') + "&rs:Command=Render" + EmumProperties(_properties);
+			string url =  barItemURL.EditValue + "?" + GetCurrentRow().Path.Replace(' ', '+') + "&rs:Command=Render" + EmumProperties(GetReportProperties());
 			return url;
 		}
 
@@ -962,24 +973,30 @@ namespace RSExplorer
 					Warning[] warnings;
 					string[] streamIDs;
 					ParameterValue[] parametersUsed;
-					// Rendering uses all parameter values set in this session, not only those
-					// belonging to this report.
-					byte[] reportBytes = rs.Render(
-						sReport, 
-						sFormat, 
-						null, 
-						null,
-						GetParametersValue(_properties), 
-						null, 
-						null, 
-						out encoding, 
-						out mimeType,
-						out parametersUsed,
-						out warnings, out streamIDs);
+					try
+					{
+						// Rendering uses the parameter values set in this session for this report's
+						// own parameters.
+						byte[] reportBytes = rs.Render(
+							sReport, 
+							sFormat, 
+							null, 
+							null,
+							GetParametersValue(GetReportProperties()), 
+							null, 
+							null, 
+							out encoding, 
+							out mimeType,
+							out parametersUsed,
+							out warnings, out streamIDs);
 
-					BinaryWriter w = new BinaryWriter(stream);
-					w.Write(reportBytes, 0, reportBytes.Length);
-					stream.Close();
+						BinaryWriter w = new BinaryWriter(stream);
+						w.Write(reportBytes, 0, reportBytes.Length);
+					}
+					finally
+					{
+						stream.Close();
+					}
 					MessageBox.Show("File written to: " + saveFileDialog.FileName);						
 				}
 			}

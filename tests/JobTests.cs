@@ -136,6 +136,21 @@ namespace RSExplorer.Tests
 			return Get<Control>(form, "webBrowser").Controls[0].Text;
 		}
 
+		// Exports the focused report as PDF to the file through the save dialog, and gives back what the
+		// program said then.
+		private static string ExportPdf(MainForm form, string file)
+		{
+			Func<string> said = null;
+			Answer(dialog =>
+			{
+				dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+				said = Answer(Close);
+				dialog.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+			});
+			Menu(form, "Tools", "Export", "PDF").PerformClick();
+			return said();
+		}
+
 		private static string Url(MainForm form)
 		{
 			return Get<SoapHttpClientProtocol>(form, "rs").Url;
@@ -247,6 +262,8 @@ namespace RSExplorer.Tests
 				SetParameter(form, "1999", "Cancel");
 				Assert.Equal("2004", form.GetCurrentRow().Path);
 				Assert.Contains("Year = 2004", Preview(form));
+				DoubleClick(form, Node(form, "Sales", "Archive", "Summary"));
+				Assert.Equal("<html><body><pre>Report: /Sales/Archive/Summary\r\nFormat: HTML4.0\r\n</pre></body></html>", Get<Control>(form, "webBrowser").Controls[0].Text);
 			}
 		}
 
@@ -266,7 +283,7 @@ namespace RSExplorer.Tests
 		[Fact]
 		public void ExportWritesTheRenderedReportToAFile()
 		{
-			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf"), other = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
 			using (MainForm form = Open(Address))
 			{
 				Menu(form, "Tools", "Refresh").PerformClick();
@@ -274,18 +291,19 @@ namespace RSExplorer.Tests
 				Assert.False(Menu(form, "Tools", "Export").Enabled);
 				Click(form, Node(form, "Sales", "Orders"));
 				Assert.True(Menu(form, "Tools", "Export").Enabled);
-				Func<string> said = null;
-				Answer(dialog =>
-				{
-					dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-					said = Answer(Close);
-					dialog.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
-				});
-				Menu(form, "Tools", "Export", "PDF").PerformClick();
+				Assert.Equal(": File written to: " + file, ExportPdf(form, file));
 				Assert.Equal("Report: /Sales/Orders\r\nFormat: PDF\r\nRegion = West\r\nYear = 2004\r\n", File.ReadAllText(file));
-				Assert.Equal(": File written to: " + file, said());
 				Raise(Tree(form), "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 2, Tree(form).Height - 2, 0));
 				Assert.False(Tree(form).ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Export").Enabled);
+				// Another report gets only its own parameters; a folder, or a refreshed tree, disables Export.
+				Click(form, Node(form, "Sales", "Archive", "Summary"));
+				ExportPdf(form, other);
+				Assert.Equal("Report: /Sales/Archive/Summary\r\nFormat: PDF\r\n", File.ReadAllText(other));
+				Click(form, Node(form, "Sales"));
+				Assert.False(Menu(form, "Tools", "Export").Enabled);
+				Click(form, Node(form, "Sales", "Orders"));
+				Menu(form, "Tools", "Refresh").PerformClick();
+				Assert.False(Menu(form, "Tools", "Export").Enabled);
 			}
 		}
 

@@ -2,7 +2,8 @@
 // SOAP calls that RSExplorer makes to ReportService.asmx (ListChildren, GetReportParameters, Render)
 // and URL access (?/Folder/Report&rs:Command=Render&Name=Value) from the catalog in catalog.xml.
 // It is no report renderer: a rendering is plain text naming the report, the format and each
-// parameter's value. Start: mono ReportServer.exe [prefix, default http://localhost:80/] [catalog.xml]
+// parameter's value; a parameter that the report lacks is refused.
+// Start: mono ReportServer.exe [prefix, default http://localhost:80/] [catalog.xml]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -145,6 +146,9 @@ namespace ReportServer
 			XElement report = Find(catalog, path);
 			if ((string)report.Attribute("type") != "Report")
 				throw new ArgumentException("The item '" + path + "' is not a report.");
+			foreach (string name in values.Keys)
+				if (!report.Elements("parameter").Any(p => (string)p.Attribute("name") == name))
+					throw new ArgumentException("The report parameter '" + name + "' is not defined for the report '" + path + "'.");
 			used = new List<KeyValuePair<string, string>>();
 			StringBuilder text = new StringBuilder("Report: " + path + "\r\nFormat: " + format + "\r\n");
 			foreach (XElement parameter in report.Elements("parameter"))
