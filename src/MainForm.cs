@@ -42,7 +42,7 @@ namespace RSExplorer
 		private PopupMenu popupMenu;
 		private DevExpress.XtraTreeList.Columns.TreeListColumn colName;
 		private System.Windows.Forms.ImageList imageList;
-		private BarButtonItem barItemRefrech;
+		private BarButtonItem barItemRefresh;
 		private PanelControl panelControl1;
 		private Splitter splitter;
 		private PanelControl panelControl2;
@@ -91,7 +91,7 @@ namespace RSExplorer
 			this.barItemFile = new DevExpress.XtraBars.BarSubItem();
 			this.barItemExit = new DevExpress.XtraBars.BarButtonItem();
 			this.barItemTools = new DevExpress.XtraBars.BarSubItem();
-			this.barItemRefrech = new DevExpress.XtraBars.BarButtonItem();
+			this.barItemRefresh = new DevExpress.XtraBars.BarButtonItem();
 			this.itemExport = new DevExpress.XtraBars.BarSubItem();
 			this.itemExcel = new DevExpress.XtraBars.BarButtonItem();
 			this.itemHTML32 = new DevExpress.XtraBars.BarButtonItem();
@@ -164,7 +164,7 @@ namespace RSExplorer
 																				 this.barItemExit,
 																				 this.barItemTools,
 																				 this.barItemURL,
-																				 this.barItemRefrech,
+																				 this.barItemRefresh,
 																				 this.itemExport,
 																				 this.itemExcel,
 																				 this.itemHTML32,
@@ -217,18 +217,18 @@ namespace RSExplorer
 			this.barItemTools.CategoryGuid = new System.Guid("b142b25c-b9d9-4fab-b0d2-335bb21ddafd");
 			this.barItemTools.Id = 6;
 			this.barItemTools.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
-																									  new DevExpress.XtraBars.LinkPersistInfo(this.barItemRefrech),
+																									  new DevExpress.XtraBars.LinkPersistInfo(this.barItemRefresh),
 																									  new DevExpress.XtraBars.LinkPersistInfo(this.itemExport)});
 			this.barItemTools.Name = "barItemTools";
 			// 
-			// barItemRefrech
+			// barItemRefresh
 			// 
-			this.barItemRefrech.Caption = "Refresh";
-			this.barItemRefrech.CategoryGuid = new System.Guid("b142b25c-b9d9-4fab-b0d2-335bb21ddafd");
-			this.barItemRefrech.Id = 10;
-			this.barItemRefrech.ItemShortcut = new DevExpress.XtraBars.BarShortcut(((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.F5)));
-			this.barItemRefrech.Name = "barItemRefrech";
-			this.barItemRefrech.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barItemRefresh_ItemClick);
+			this.barItemRefresh.Caption = "Refresh";
+			this.barItemRefresh.CategoryGuid = new System.Guid("b142b25c-b9d9-4fab-b0d2-335bb21ddafd");
+			this.barItemRefresh.Id = 10;
+			this.barItemRefresh.ItemShortcut = new DevExpress.XtraBars.BarShortcut(((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.F5)));
+			this.barItemRefresh.Name = "barItemRefresh";
+			this.barItemRefresh.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barItemRefresh_ItemClick);
 			// 
 			// itemExport
 			// 
@@ -559,7 +559,7 @@ namespace RSExplorer
 			// popupMenu
 			// 
 			this.popupMenu.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
-																								   new DevExpress.XtraBars.LinkPersistInfo(this.barItemRefrech),
+																								   new DevExpress.XtraBars.LinkPersistInfo(this.barItemRefresh),
 																								   new DevExpress.XtraBars.LinkPersistInfo(this.itemExport)});
 			this.popupMenu.Manager = this.barManager;
 			this.popupMenu.Name = "popupMenu";
