@@ -887,12 +887,12 @@ namespace RSExplorer
 			ParameterValue[] parameters = new ParameterValue[properties.Count];
 
 			int i = 0;
-			System.Collections.IDictionaryEnumerator properitesEnumerator = properties.GetEnumerator();
-			while(properitesEnumerator.MoveNext()) 
+			System.Collections.IDictionaryEnumerator propertiesEnumerator = properties.GetEnumerator();
+			while(propertiesEnumerator.MoveNext()) 
 			{
 				parameters[i] = new ParameterValue();
-				parameters[i].Name = properitesEnumerator.Key.ToString();
-				parameters[i].Value = properitesEnumerator.Value.ToString();
+				parameters[i].Name = propertiesEnumerator.Key.ToString();
+				parameters[i].Value = propertiesEnumerator.Value.ToString();
 				i++;
 			}
 
@@ -934,7 +934,7 @@ namespace RSExplorer
 			return properties;
 		}
 
-		private string EmumProperties(Hashtable properties)
+		private string EnumProperties(Hashtable properties)
 		{
 			string sParam = string.Empty;
 
@@ -952,7 +952,7 @@ namespace RSExplorer
 			// report is appended as "&name=value", the value escaped, in hashtable order, so the
 			// order is not fixed. For example, "/Sales/Q1 Report" with Year=2004 gives
 			// ".../ReportServer?/Sales/Q1+Report&rs:Command=Render&Year=2004".
-			string url =  barItemURL.EditValue + "?" + GetCurrentRow().Path.Replace(' ', '+') + "&rs:Command=Render" + EmumProperties(GetReportProperties());
+			string url =  barItemURL.EditValue + "?" + GetCurrentRow().Path.Replace(' ', '+') + "&rs:Command=Render" + EnumProperties(GetReportProperties());
 			return url;
 		}
 
