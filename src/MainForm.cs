@@ -956,9 +956,9 @@ namespace RSExplorer
 			return url;
 		}
 
-		public void SaveFile(string sReport, string sFormat, string sExt) 
+		public void SaveFile(string sReport, string sFormat, string sFilter) 
 		{
-			saveFileDialog.Filter = sExt;
+			saveFileDialog.Filter = sFilter;
 			saveFileDialog.FilterIndex = 1;
 			saveFileDialog.RestoreDirectory = true;
 
