@@ -952,8 +952,7 @@ namespace RSExplorer
 			// report is appended as "&name=value", the value escaped, in hashtable order, so the
 			// order is not fixed. For example, "/Sales/Q1 Report" with Year=2004 gives
 			// ".../ReportServer?/Sales/Q1+Report&rs:Command=Render&Year=2004".
-			string url =  barItemURL.EditValue + "?" + GetCurrentRow().Path.Replace(' ', '+') + "&rs:Command=Render" + EnumProperties(GetReportProperties());
-			return url;
+			return barItemURL.EditValue + "?" + GetCurrentRow().Path.Replace(' ', '+') + "&rs:Command=Render" + EnumProperties(GetReportProperties());
 		}
 
 		public void SaveFile(string sReport, string sFormat, string sFilter) 
